@@ -130,8 +130,8 @@ public class MenuExploration : MonoBehaviour
         {
             if (num == (int)difficulty.easy)
             {
-                // Easy AddSub plays 2 rounds in the Normal scene, while ResultsHandler's retry for
-                // easy loads the Easy scene.
+                // Easy AddSub plays 2 rounds in the four-card Normal scene, so that the operator
+                // card can stand between two numbers; ResultsHandler's retry does the same.
                 GH.SetGame((int)games.AddSub, (int)difficulty.easy, 2);
                 StartCoroutine(gl.LoadGame("Assets/Resources/Scenes/Game - Normal.unity"));
             }

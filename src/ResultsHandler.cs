@@ -178,12 +178,17 @@ public class ResultsHandler : MonoBehaviour
         // gives Sorting 3 and AddSub 2, medium 4, hard 6.
         if (GameHandler.difficulty == (int)PositionCheck.Game_type.Ascending)
         {
+            // Easy Add & Subtract plays in the four-card Normal scene, as the menu opens it.
             if(GameHandler.tipology == (int)PositionCheck.Game_type.Ascending)
+            {
                 GameHandler.MAX_ROUNDS = 3;                    
+                StartCoroutine(GL.LoadGame("Assets/Resources/Scenes/Game - Easy.unity"));
+            }
             else
+            {
                 GameHandler.MAX_ROUNDS = 2;
-
-            StartCoroutine(GL.LoadGame("Assets/Resources/Scenes/Game - Easy.unity"));
+                StartCoroutine(GL.LoadGame("Assets/Resources/Scenes/Game - Normal.unity"));
+            }
         }
         else if (GameHandler.difficulty == (int)PositionCheck.Game_type.Descending)
         {
