@@ -62,5 +62,12 @@ public abstract class Play : IDisposable
             Do($"track {targets[i]} {2 * i - targets.Length} 0 10");
     }
 
+    /// <summary>The round's operation laid right: N, the operator card, S, then the result.</summary>
+    protected static string[] Operation()
+    {
+        string[] numbers = Targets(4).Where(t => Value(t) >= 0).ToArray();
+        return new[] { numbers[0], Targets(4).Single(t => Value(t) < 0), numbers[1], numbers[2] };
+    }
+
     protected static string[] Targets(int n) => Enumerable.Range(1, n).Select(i => "ImageTarget_" + i).ToArray();
 }
