@@ -10,8 +10,9 @@ public class TouchTests : Play
     public void TouchingANumberStacksThatManyRotatingApplesForAWhile()
     {
         Open("Math", "Sorting", "Easy");
-        // The round dealt a 7 to the first card.
+        // The round dealt a 7 and a 1.
         Get<CardValue>("ImageTarget_1").SpawnModel(7);
+        Get<CardValue>("ImageTarget_2").SpawnModel(1);
         Do("wait 0.1", "track ImageTarget_1 0 0 10", "touch *_7_*", "wait 3.5");
         GameObject[] apples = GameObject.FindGameObjectsWithTag("apple");
         Assert.Equal(7, apples.Length);

@@ -9,7 +9,7 @@ namespace UnityEngine
     /// <summary>The player loop: the example and the tests call Frame once for each frame.</summary>
     public static class Engine
     {
-        public const float Step = 1f / 30f;
+        internal const float Step = 1f / 30f;
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();

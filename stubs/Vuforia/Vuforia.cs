@@ -39,7 +39,7 @@ namespace Vuforia
 
     public class TrackableBehaviour : MonoBehaviour
     {
-        public enum Status { NO_POSE, LIMITED, DETECTED, TRACKED, EXTENDED_TRACKED }
+        public enum Status { NO_POSE, TRACKED, EXTENDED_TRACKED }
 
         private bool followed;
 
@@ -103,7 +103,7 @@ namespace Vuforia
 
     public class CameraDevice
     {
-        public enum FocusMode { FOCUS_MODE_NORMAL, FOCUS_MODE_TRIGGERAUTO, FOCUS_MODE_CONTINUOUSAUTO, FOCUS_MODE_INFINITY, FOCUS_MODE_MACRO }
+        public enum FocusMode { FOCUS_MODE_NORMAL, FOCUS_MODE_CONTINUOUSAUTO }
 
         public static CameraDevice Instance { get; } = new CameraDevice();
 
