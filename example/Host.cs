@@ -44,7 +44,7 @@ public static class Host
     public static void Do(string line)
     {
         string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        if (words.Length == 0 || words[0].StartsWith("#")) return;
+        if (words.Length == 0) return;
         string rest = string.Join(" ", words.Skip(1));
         switch (words[0])
         {
