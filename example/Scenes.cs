@@ -284,7 +284,7 @@ public static class Scenes
     /// <summary>The fox, tagged for touches, with the bones that FoxAnimations drives.</summary>
     static FoxAnimations Fox(Transform parent, Vector3 position)
     {
-        GameObject fox = Obj("Fox", parent, position.x, position.y);
+        GameObject fox = Obj("Fox", parent);
         fox.transform.localPosition = position;
         fox.tag = "fox";
         fox.AddComponent<MeshRenderer>().material = Resources.Load<Material>("Materials/mat_fox");

@@ -19,7 +19,7 @@ namespace UnityEngine
             return !ReferenceEquals(o, null) && !o.destroyed;
         }
 
-        /// <summary>Takes effect at the end of the frame; a null or destroyed object is ignored.</summary>
+        /// <summary>Takes effect at the end of the frame; null is ignored.</summary>
         public static void Destroy(Object obj)
         {
             if (obj is GameObject go) Engine.toDestroy.Add(go);
