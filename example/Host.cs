@@ -37,7 +37,14 @@ public static class Host
     {
         string line;
         while (!quit && (line = input.ReadLine()) != null)
-            Do(line);
+            try
+            {
+                Do(line);
+            }
+            catch (Exception e) when (e is FormatException || e is OverflowException || e is ArgumentException || e is IndexOutOfRangeException)
+            {
+                Console.Error.WriteLine("bad input: " + line + " (" + e.Message + ")");
+            }
     }
 
     /// <summary>Carries out one input line; each runs at least one frame.</summary>

@@ -76,7 +76,7 @@ public static class Scenes
     }
 
     /// <summary>Easy has two cards, Normal and Hard four; Hard gives no hints: touching the fox
-    /// shows an exclamation in its balloon instead.</summary>
+    /// shows an exclamation in its balloon instead. Key A shows one in every game.</summary>
     static void Game(int cards, bool hints)
     {
         GameObject manager = Obj("GameManager");
@@ -103,8 +103,7 @@ public static class Scenes
         touching.foxdoes = fox;
         touching.foxsaysHints = speech;
         touching.game = check;
-        if (!hints)
-            touching.foxsaysFreemode = Balloon(canvas, fox, false);
+        touching.foxsaysFreemode = Balloon(canvas, fox, false);
         Obj("TouchNumber").AddComponent<TouchNumber>();
         Sound("SFXButton");
 

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -116,7 +117,12 @@ public class MenuTests : Play
     [Fact]
     public void QuitEndsTheRun()
     {
-        Host.Run(new StringReader("click Quit\nclick Math\n"));
+        StringWriter errors = new StringWriter();
+        Console.SetError(errors);
+        Host.Run(new StringReader("key Z\nwait x\nscreen 100\nshow\nclick Quit\nclick Math\n"));
+        Console.SetError(new StreamWriter(Console.OpenStandardError()) { AutoFlush = true });
+        Assert.Equal(3, errors.ToString().Split("bad input: ").Length - 1);
+        Assert.Contains("Scene: MainMenu", Output.ToString());
         Assert.True(Host.Quit);
         Assert.Null(Find("MathMenu"));
     }

@@ -54,6 +54,12 @@ public class TouchTests : Play
         Do("wait 2");
         Assert.Null(Find("Balloon"));
         Assert.Equal(".....[ NO HINTS ].....", TextOf("FoxText"));
+
+        Open("Back", "Math", "Sorting", "Easy");
+        Do("key A", "wait 0.5");
+        Assert.Contains(TextOf("BalloonText"), Exclamations);
+        Do("wait 3", "touch Fox", "wait 2.8");
+        Assert.Equal("Smaller numbers first, then Larger ones!", TextOf("FoxText"));
     }
 
     [Fact]
