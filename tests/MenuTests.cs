@@ -117,10 +117,11 @@ public class MenuTests : Play
     [Fact]
     public void QuitEndsTheRun()
     {
+        TextWriter error = Console.Error;
         StringWriter errors = new StringWriter();
         Console.SetError(errors);
         Host.Run(new StringReader("key Z\nwait x\nscreen 100\nshow\nclick Quit\nclick Math\n"));
-        Console.SetError(new StreamWriter(Console.OpenStandardError()) { AutoFlush = true });
+        Console.SetError(error);
         Assert.Equal(3, errors.ToString().Split("bad input: ").Length - 1);
         Assert.Contains("Scene: MainMenu", Output.ToString());
         Assert.True(Host.Quit);
