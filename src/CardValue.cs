@@ -39,9 +39,9 @@ public class CardValue : MonoBehaviour
         else if (value < 0)  // Addizione = -1 || Sottrazione = -2
         {
             // Segno (+ or -) #################################################
-            GameObject clone2 = new GameObject();
-            // For a negative value other than -1 or -2, clone2 stays an empty GameObject without a
-            // Renderer, so the lines below fail on it.
+            GameObject clone2 = null;
+            // For a negative value other than -1 or -2, clone2 stays null, so the lines below fail
+            // on it.
             if (value == -1)
                 clone2 = Instantiate(obj[11], this.transform);
             else if (value == -2)

@@ -741,8 +741,9 @@ using UnityEngine;
 	/// </summary>
 	private void ConfusedPose()
 	{
-		// Every other pose calls DestroyEyebrows, so the eyebrows only exist while the fox is in
-		// the confused state.
+		// Every pose calls DestroyEyebrows, this one before it creates a new pair, so only one pair
+		// exists and only while the fox is in the confused state.
+		DestroyEyebrows();
 		CreateEyebrows();
 		if (transform.localEulerAngles.z != initial_orientation.z + 20)
 		transform.localEulerAngles = new Vector3(initial_orientation.x, initial_orientation.y, initial_orientation.z+20);

@@ -70,8 +70,7 @@ public class MenuExploration : MonoBehaviour
     {
         mathmenu.gameObject.SetActive(false);
         minigamemenu.gameObject.SetActive(true);
-        // The new GameObject is replaced by the Find result on the next line.
-        GameObject nameText = new GameObject();
+        GameObject nameText;
         nameText = GameObject.Find("Minigame_name");
 
         // If "Minigame_name" is not found, GameSelected and foxmessage keep their earlier values.

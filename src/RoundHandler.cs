@@ -180,12 +180,10 @@ public class RoundHandler : MonoBehaviour {
 
                     if (N == -1)
                     {
-                        Random.InitState(System.DateTime.Now.Millisecond);
                         N = Random.Range(0, 10);
                         Targets[i].GetComponent<CardValue>().SpawnModel(N);
                     }
                     else if (S == -1) {
-                        Random.InitState(System.DateTime.Now.Millisecond);
                         S = Random.Range(0, 10);
                         while (S+N > 9) S = Random.Range(0, 10);
                         Targets[i].GetComponent<CardValue>().SpawnModel(S);
@@ -199,7 +197,6 @@ public class RoundHandler : MonoBehaviour {
                 {
                     if (N == -1)
                     {
-                        Random.InitState(System.DateTime.Now.Millisecond);
                         // N from 5..9 and S from 0..4 keep N - S between 1 and 9, never negative.
                         // Example: 5 - 4 = 1.
                         N = Random.Range(5, 10);
@@ -207,7 +204,6 @@ public class RoundHandler : MonoBehaviour {
                     }
                     else if (S == -1)
                     {
-                        Random.InitState(System.DateTime.Now.Millisecond);
                         S = Random.Range(0, 5);
                         Targets[i].GetComponent<CardValue>().SpawnModel(S);
                     }

@@ -57,7 +57,7 @@ public class TouchNumber : MonoBehaviour {
 
             spawned = true;
             Transform appleT = T;
-            Vector3 newpos = T.localPosition;
+            Vector3 newpos = Vector3.zero;
             float initial_y = newpos.y += 2.4f;
             newpos.x += 0.2f;
 

@@ -28,26 +28,34 @@ public class GameTests : Play
     [Fact]
     public void AdditionThenSubtractionRoundsDealAnOperationThatCheckJudges()
     {
-        Open("Math", "AddSub", "Easy");
-        Assert.Equal("Game - Normal", Scene);
-        foreach (int sign in new[] { -1, -2 })
+        var differences = new System.Collections.Generic.List<int>();
+        for (int game = 0; game < 8; game++)
         {
-            Assert.Equal(sign == -1 ? "~ Addition Game ~" : "~ Subtraction Game ~", TextOf("Title"));
-            string[] laid = Operation();
-            int n = Value(laid[0]), s = Value(laid[2]), result = Value(laid[3]);
-            Assert.Equal(sign, Value(laid[1]));
-            Assert.NotEqual("ImageTarget_4", laid[1]);
-            if (sign == -1)
-                Assert.True(n + s == result && result <= 9);
-            else
-                Assert.True(n >= 5 && s <= 4 && n - s == result);
-            Lay(laid);
-            Do("click Check", "wait 2.2");
-            Assert.Equal("Correct " + (sign == -1 ? "Addition" : "Subtraction") + "!\nYOU WIN!", TextOf("FoxText"));
-            Do("wait 1.5");
+            Open("Math", "AddSub", "Easy");
+            Assert.Equal("Game - Normal", Scene);
+            foreach (int sign in new[] { -1, -2 })
+            {
+                Assert.Equal(sign == -1 ? "~ Addition Game ~" : "~ Subtraction Game ~", TextOf("Title"));
+                string[] laid = Operation();
+                int n = Value(laid[0]), s = Value(laid[2]), result = Value(laid[3]);
+                Assert.Equal(sign, Value(laid[1]));
+                Assert.NotEqual("ImageTarget_4", laid[1]);
+                if (sign == -1)
+                    Assert.True(n + s == result && result <= 9);
+                else
+                    Assert.True(n >= 5 && s <= 4 && n - s == result);
+                if (sign == -2) differences.Add(result);
+                Lay(laid);
+                Do("click Check", "wait 2.2");
+                Assert.Equal("Correct " + (sign == -1 ? "Addition" : "Subtraction") + "!\nYOU WIN!", TextOf("FoxText"));
+                Do("wait 1.5");
+            }
+            Assert.Equal("Results", Scene);
+            Assert.Equal(2, GameHandler.score);
+            Do("wait 10", "click Home");
         }
-        Assert.Equal("Results", Scene);
-        Assert.Equal(2, GameHandler.score);
+        // N and S are drawn apart, so the difference is not always the same.
+        Assert.Contains(differences, d => d != 5);
     }
 
     [Theory]

@@ -19,7 +19,10 @@ public class TouchTests : Play
         Assert.All(apples, a => Assert.Equal("*_7_*", a.transform.parent.name));
         // A new column every 4th apple, each column stacked from the same height.
         Assert.Equal(new[] { 0.2f, 0.2f, 0.2f, -0.4f, -0.4f, -0.4f, -0.4f }, apples.Select(a => a.transform.localPosition.x), new Tolerance());
+        // Placed from the number's own origin, whatever its place on the card.
+        Assert.Equal(0f, apples[0].transform.localPosition.z, 3);
         float bottom = apples[0].transform.localPosition.y;
+        Assert.Equal(3f, bottom, 3);
         Assert.Equal(new[] { 0f, 0.6f, 1.2f, 0f, 0.6f, 1.2f, 1.8f }, apples.Select(a => a.transform.localPosition.y - bottom), new Tolerance());
         Quaternion turn = apples[0].transform.localRotation;
         Do("wait 0.2");
@@ -86,8 +89,9 @@ public class TouchTests : Play
         Assert.NotEqual(y, Find("*_3_*").transform.position.y);
         Assert.InRange(Find("*_3_*").transform.position.y, 0.05f, 0.65f);
 
-        Do("key Alpha1", "wait 0.1");
+        Do("key Alpha3", "wait 0.1", "key Alpha1", "wait 0.1");
         Assert.Null(Find("eyebrow1"));
+        Assert.Null(Find("eyebrow2"));
         Do("key Alpha4", "wait 0.5");
         Assert.True(fox.localRotation.z > 0.05f);
         Do("wait 1");
