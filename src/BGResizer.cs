@@ -10,7 +10,7 @@ public class BGResizer : MonoBehaviour
         float huaweiTestDev = 4.8f;
 
         // Width over height in landscape, e.g. 2340 / 1080 = 2.17, which picks the 4.8 scale.
-        float ratio = (float)Screen.width / (float)Screen.height;    // Ratio
+        float ratio = (float)Screen.width / Screen.height;    // Ratio
 
         Debug.Log("Screen Height: " + Screen.height);
         Debug.Log("Screen Width: " + Screen.width);

@@ -539,8 +539,7 @@ using UnityEngine;
 		// The path is relative to a Resources folder, and s must name a material under Materials.
 		Material mat = new Material(Resources.Load<Material>("Materials/"+s));
 		if(mat){
-        	Renderer rend = new Renderer();
-			rend = GetComponentInChildren<Renderer>();
+        	Renderer rend = GetComponentInChildren<Renderer>();
 			if(rend){
 				rend.material = mat;
 			}

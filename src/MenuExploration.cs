@@ -70,8 +70,7 @@ public class MenuExploration : MonoBehaviour
     {
         mathmenu.gameObject.SetActive(false);
         minigamemenu.gameObject.SetActive(true);
-        GameObject nameText;
-        nameText = GameObject.Find("Minigame_name");
+        GameObject nameText = GameObject.Find("Minigame_name");
 
         // If "Minigame_name" is not found, GameSelected and foxmessage keep their earlier values.
         if (nameText)

@@ -56,7 +56,6 @@ public class TouchNumber : MonoBehaviour {
         {
 
             spawned = true;
-            Transform appleT = T;
             Vector3 newpos = Vector3.zero;
             float initial_y = newpos.y += 2.4f;
             newpos.x += 0.2f;
@@ -75,7 +74,7 @@ public class TouchNumber : MonoBehaviour {
 
                 GameObject newobj;
                 
-                newobj = Instantiate(apple, appleT);
+                newobj = Instantiate(apple, T);
                 newobj.transform.rotation = Quaternion.identity;
                
                 
