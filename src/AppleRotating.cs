@@ -7,7 +7,7 @@ public class AppleRotating : MonoBehaviour
 
     private float initial_x;
     private float initial_y;
-    private Quaternion tempPos;
+    private Quaternion tempRot;
 
     // Start is called before the first frame update
     void Start()
@@ -23,10 +23,10 @@ public class AppleRotating : MonoBehaviour
         transform.Rotate(0, 360 * Time.deltaTime, 0);
 
         // Obj Oscillation on X axis
-        tempPos = transform.localRotation;
+        tempRot = transform.localRotation;
         // Writes the raw quaternion x, not an angle, so amplitude is in quaternion units and the
         // rotation is not renormalised.
-        tempPos.x = Mathf.Sin(Time.fixedTime * Mathf.PI * frequency) * amplitude + initial_x;
-        transform.localRotation = tempPos;
+        tempRot.x = Mathf.Sin(Time.fixedTime * Mathf.PI * frequency) * amplitude + initial_x;
+        transform.localRotation = tempRot;
     }
 }

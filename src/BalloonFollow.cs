@@ -130,8 +130,8 @@ public class BalloonFollow : MonoBehaviour
         Vector2 localPoint;
         // Projects the point above the fox to the screen, then into canvas space; null camera
         // suits a Screen Space Overlay canvas.
-        Vector2 fooPos = Camera.main.WorldToScreenPoint(vectpos);
-        RectTransformUtility.ScreenPointToLocalPointInRectangle(canvasRect, fooPos, null, out localPoint);
+        Vector2 screenPos = Camera.main.WorldToScreenPoint(vectpos);
+        RectTransformUtility.ScreenPointToLocalPointInRectangle(canvasRect, screenPos, null, out localPoint);
         
         transform.parent.gameObject.transform.localPosition = localPoint;
     }

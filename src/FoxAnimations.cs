@@ -848,17 +848,17 @@ using UnityEngine;
 	/// </summary>
 	IEnumerator TouchedAnimation(){
 		Debug.Log("Touched!");
-		Quaternion bodypos = new Quaternion();		
+		Quaternion bodyrot = new Quaternion();		
 		
 		Quaternion initial_bodyor = new Quaternion();
 		foreach(GameObject i in bones){
 			if(i.name == "Body.UP")
 			{
-				initial_bodyor = bodypos = i.transform.localRotation;
+				initial_bodyor = bodyrot = i.transform.localRotation;
 				// This adds to a raw quaternion component, which leaves it unnormalized.
 				// Quaternion.Lerp normalizes its result, so each interpolated rotation is still
 				// valid.
-				bodypos.x -= 0.2f;
+				bodyrot.x -= 0.2f;
 			}
 		}
 
@@ -896,7 +896,7 @@ using UnityEngine;
 			foreach(GameObject i in bones){
 				if(i.name == "Body.UP")
 				{
-					i.transform.localRotation = Quaternion.Lerp(initial_bodyor, bodypos, smooth);
+					i.transform.localRotation = Quaternion.Lerp(initial_bodyor, bodyrot, smooth);
 				}
 			}
 

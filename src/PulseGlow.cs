@@ -9,15 +9,15 @@ public class PulseGlow : MonoBehaviour
     public float duration;
     public Color targetColor1;
     private Color targetColor2;
-    private Renderer Mat;
+    private Renderer rend;
     private float timeLeft;
     private bool transition;
 
     // Start is called before the first frame update
     void Start()
     {
-        Mat = GetComponent<Renderer>();
-        targetColor2 = Mat.material.GetColor("_Color"); 
+        rend = GetComponent<Renderer>();
+        targetColor2 = rend.material.GetColor("_Color"); 
         timeLeft = 0.0f;
         // The first transition has timeLeft 0, so it jumps straight to targetColor1 on the first
         // frame.
@@ -35,8 +35,8 @@ public class PulseGlow : MonoBehaviour
             {
                 // transition complete
                 // assign the target color
-                Mat.material.SetColor("_Color", targetColor1);
-                Mat.material.SetColor("_EmissionColor", targetColor1);
+                rend.material.SetColor("_Color", targetColor1);
+                rend.material.SetColor("_EmissionColor", targetColor1);
                 timeLeft = duration;
                 transition = false;
             }
@@ -44,10 +44,10 @@ public class PulseGlow : MonoBehaviour
             {
                 // transition in progress
                 // calculate interpolated color
-                Mat.material.SetColor("_Color", Color.Lerp(Mat.material.color, targetColor1, Time.deltaTime / timeLeft));
+                rend.material.SetColor("_Color", Color.Lerp(rend.material.color, targetColor1, Time.deltaTime / timeLeft));
                 // Emission blends from the base colour set on the line above, not from the
                 // previous emission colour.
-                Mat.material.SetColor("_EmissionColor", Color.Lerp(Mat.material.color, targetColor1, Time.deltaTime / timeLeft));
+                rend.material.SetColor("_EmissionColor", Color.Lerp(rend.material.color, targetColor1, Time.deltaTime / timeLeft));
 
                 // update the timer
                 timeLeft -= Time.deltaTime;
@@ -59,8 +59,8 @@ public class PulseGlow : MonoBehaviour
             {
                 // transition complete
                 // assign the target color
-                Mat.material.SetColor("_Color", targetColor2);
-                Mat.material.SetColor("_EmissionColor", targetColor2);
+                rend.material.SetColor("_Color", targetColor2);
+                rend.material.SetColor("_EmissionColor", targetColor2);
                 timeLeft = duration;
                 transition = true;
             }
@@ -68,8 +68,8 @@ public class PulseGlow : MonoBehaviour
             {
                 // transition in progress
                 // calculate interpolated color
-                Mat.material.SetColor("_Color", Color.Lerp(Mat.material.color, targetColor2, Time.deltaTime / timeLeft));
-                Mat.material.SetColor("_EmissionColor", Color.Lerp(Mat.material.color, targetColor2, Time.deltaTime / timeLeft));
+                rend.material.SetColor("_Color", Color.Lerp(rend.material.color, targetColor2, Time.deltaTime / timeLeft));
+                rend.material.SetColor("_EmissionColor", Color.Lerp(rend.material.color, targetColor2, Time.deltaTime / timeLeft));
 
                 // update the timer
                 timeLeft -= Time.deltaTime;

@@ -87,14 +87,13 @@ public class TutorialScript : MonoBehaviour {
             }
         }
 
-        // Compares the screen x of both cards. Both reads are x: Num1 left of Num2 means ascending
-        // order.
+        // Compares the screen x of both cards: Num1 left of Num2 means ascending order.
         if (STATE == 10)
         {
-            float X = Camera.main.WorldToScreenPoint(Num1.transform.position).x;
-            float Y = Camera.main.WorldToScreenPoint(Num2.transform.position).x;
+            float num1X = Camera.main.WorldToScreenPoint(Num1.transform.position).x;
+            float num2X = Camera.main.WorldToScreenPoint(Num2.transform.position).x;
 
-            if (X < Y)
+            if (num1X < num2X)
             {
                 Arrow.SetActive(false);
                 Popup5.SetActive(false);

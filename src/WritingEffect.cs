@@ -78,8 +78,8 @@ public class WritingEffect : MonoBehaviour {
     public void ChangeColor()
     {
         GetComponent<Text>().color = Color.yellow;
-        Color newlime = new Color(1,0.506f,0.174f);
-        GetComponent<Outline>().effectColor = newlime;
+        Color saffron = new Color(1,0.506f,0.174f);
+        GetComponent<Outline>().effectColor = saffron;
     }
 
     public void ResetColor()
