@@ -60,7 +60,7 @@ using UnityEngine;
 		bones = GameObject.FindGameObjectsWithTag ("Bone");
 		// The switch to standing happens through a coroutine, so it takes effect on a later frame.
 		// Until then n_animation keeps its default of 0.
-		StartCoroutine(ChangeAnimation(0, 0f)); //standing by default
+		StartCoroutine(ChangeAnimation((int)Animation_states.standing, 0f)); //standing by default
         
     }
 
@@ -913,7 +913,7 @@ using UnityEngine;
 		// ChangeAnim(0) then returns the fox to standing and re-applies that pose and its
 		// material.
 		is_touched = false;
-		ChangeAnim(0);
+		ChangeAnim((int)Animation_states.standing);
 		yield return null;
 	}
 

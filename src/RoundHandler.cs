@@ -33,52 +33,52 @@ public class RoundHandler : MonoBehaviour {
 
         // Even rounds (counted before the increment below) get the first type of the pair, odd
         // rounds the second, so the two types alternate round by round.
-        if (GameHandler.tipology == 0) { 
+        if (GameHandler.tipology == (int)Tipology.Sorting) { 
             if (GameHandler.n_round % 2 == 0) {
-                game.OrderType = 0;
+                game.OrderType = (int)Game_type.Ascending;
                 music1.SetActive(true); music2.SetActive(false);
             }
             else {
-                game.OrderType = 1;
+                game.OrderType = (int)Game_type.Descending;
                 music1.SetActive(false); music2.SetActive(true);
             }
         }
-        else if (GameHandler.tipology == 1)
+        else if (GameHandler.tipology == (int)Tipology.AddSub)
         {
             if (GameHandler.n_round % 2 == 0)
             {
-                game.OrderType = 2;
+                game.OrderType = (int)Game_type.Sum;
                 music1.SetActive(true); music2.SetActive(false);
             }
             else
             {
-                game.OrderType = 3;
+                game.OrderType = (int)Game_type.Diff;
                 music1.SetActive(false); music2.SetActive(true);
             }
         }
 
-        if (game.OrderType == 0) { 
+        if (game.OrderType == (int)Game_type.Ascending) { 
             Game_Title.text = "~ Ascending Order Game ~";
             if (GameHandler.difficulty == 2)
                 Fox_Text.fullText = ".....[ NO HINTS ].....";
             else
                 Fox_Text.fullText = ".....[ TOUCH ME FOR HINTS! ].....";
         }
-        else if (game.OrderType == 1) { 
+        else if (game.OrderType == (int)Game_type.Descending) { 
             Game_Title.text = "~ Descending Order Game ~";
             if (GameHandler.difficulty == 2)
                 Fox_Text.fullText = ".....[ NO HINTS ].....";
             else
                 Fox_Text.fullText = ".....[ TOUCH ME FOR HINTS! ].....";
         }
-        else if (game.OrderType == 3) { 
+        else if (game.OrderType == (int)Game_type.Diff) { 
             Game_Title.text = "~ Subtraction Game ~";
             if (GameHandler.difficulty == 2)
                 Fox_Text.fullText = ".....[ NO HINTS ].....";
             else
                 Fox_Text.fullText = ".....[ TOUCH ME FOR HINTS! ].....";
         }
-        else if (game.OrderType == 2) { 
+        else if (game.OrderType == (int)Game_type.Sum) { 
             Game_Title.text = "~ Addition Game ~";
             if (GameHandler.difficulty == 2)
                 Fox_Text.fullText = ".....[ NO HINTS ].....";
@@ -94,7 +94,7 @@ public class RoundHandler : MonoBehaviour {
 
         StartCoroutine(DestroyRoundPopup());
 
-        if (GameHandler.tipology == 0) { 
+        if (GameHandler.tipology == (int)Tipology.Sorting) { 
             // Three -1 slots at the front let every pick look back at the previous three values
             // without a bounds check; -1 never comes from Range(0, 10).
             int[] arr = new int[Targets.Length + 3];
@@ -109,7 +109,7 @@ public class RoundHandler : MonoBehaviour {
                 Targets[i].GetComponent<CardValue>().SpawnModel(arr[i + 3]);
             }
         }
-        else if (GameHandler.tipology == 1)
+        else if (GameHandler.tipology == (int)Tipology.AddSub)
         {
             GetRandomSumDiff();
         }
